@@ -1,0 +1,9 @@
+using ScriptableObjects.PowerUps;
+using UnityEngine;
+
+namespace Rendania.Model {
+  public class PowerUpModel : SO {
+    public PowerUpType type;
+    public Vector2Int position;
+  }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Rendania.Model {
+  public class UpdateVerificationException : Exception {
+  }
+}

@@ -1,0 +1,7 @@
+namespace I2.Loc
+{
+	public interface ILocalizationParamsManager
+	{
+		string GetParameterValue( string Param );
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+
+namespace I2.Loc
+{
+    public interface IResourceManager_Bundles
+    {
+		UnityEngine.Object LoadFromBundle(string path, Type assetType);
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace Rendania.View {
+    public class EditorGameManager : HexMB { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Rendania.Services {
+    public class AsynchExecutor : MonoBehaviour {
+    }
+}

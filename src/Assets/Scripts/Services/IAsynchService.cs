@@ -1,0 +1,11 @@
+using System;
+
+namespace Rendania.Services {
+  public interface IAsynchService : IService {
+
+    void ExecuteAfter(Action toExecute, float delay);
+
+    void StopExecution(Action toStop);
+
+  }
+}

@@ -1,0 +1,11 @@
+using System.Security.Cryptography;
+using Rendania.Model;
+using Rendania.Services;
+using UnityEngine;
+
+namespace Rendania.Services { 
+  public interface ICampaignMapGenerator {
+
+    Rendania.FieldsMap<IField> GenerateCompleteMap(IServices services, MapModel model, Transform parent);
+  }
+}

@@ -1,0 +1,16 @@
+using System;
+using Rendania.Model.Direction;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace Rendania.Services {
+  public interface IDirectorBlackboard {
+    bool IsValid(BBLCondition BBLCondition);
+
+    void SetValue(String name, String value);
+
+    void ChangeNumberValue(string name, string change);
+
+    void Reset();
+  }
+}

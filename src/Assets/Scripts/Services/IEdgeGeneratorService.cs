@@ -1,0 +1,7 @@
+using Rendania;
+
+namespace Rendania.Services {
+  public interface IEdgeGeneratorService : IService {
+    EdgeSprite GetFieldSprite(IField field);
+  }
+}

@@ -1,0 +1,5 @@
+namespace Rendania.Services {
+  public interface INeutralFactionService : IService {
+    void SpawnUnits();
+  }
+}

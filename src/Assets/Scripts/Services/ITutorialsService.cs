@@ -1,0 +1,8 @@
+namespace Rendania.Services {
+  public interface ITutorialsService : IService {
+
+    bool IsTutorialFinished();
+
+    System.Action GetSceneToLoad();
+  }
+}

@@ -1,0 +1,3 @@
+namespace Rendania {
+    public class Translatable : UnityEngine.PropertyAttribute { }
+}

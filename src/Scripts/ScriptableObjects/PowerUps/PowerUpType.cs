@@ -1,0 +1,6 @@
+using Rendania.Services;
+using UnityEngine;
+
+namespace ScriptableObjects.PowerUps {
+  public delegate void PowerUpConsumption(IServices services, IField field);
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Popup : HexMB
+{
+    public Popup()
+    {
+    }
+
+    public virtual void Close()
+    {
+        gameObject.SetActive(false);
+        PopupsService.PopupClosed(this);
+        Destroy(gameObject);
+    }
+}
