@@ -60,8 +60,8 @@ namespace Rendania.Services
             if (!Services.GamePlayService.IsGameOn) return;
             if (charges.Keys.Count == 0) return;
             if (faction == fieldFaction) return;
-            if (fieldFaction == Faction.None && !Services.MapModelService.NeutralFieldPowerCharging) return;
-            if (fieldFaction != Faction.None && !Services.MapModelService.FactionFieldPowerCharging) return;
+            if (fieldFaction == Faction.Neutral && !Services.MapModelService.NeutralFieldPowerCharging) return;
+            if (fieldFaction != Faction.Neutral && !Services.MapModelService.FactionFieldPowerCharging) return;
 
             IncreaseCharge(faction);
         }

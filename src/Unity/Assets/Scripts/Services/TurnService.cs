@@ -41,7 +41,7 @@ namespace Rendania.Services
             Services.UnitsService.DisableUnits(Current);
 
             prev = Current;
-            if (prev == Faction.None) TurnCount++;
+            if (prev == Faction.Neutral) TurnCount++;
 
             Current = GetNextFaction();
 

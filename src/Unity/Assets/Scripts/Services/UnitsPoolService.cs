@@ -85,7 +85,7 @@ namespace Rendania.Services
 
         private AIBehaviour GetUnitBehaviour(Faction faction)
         {
-            return faction == Faction.None ? Settings.AIDefaultNeutral : Settings.AIDefaultPlayer;
+            return faction == Faction.Neutral ? Settings.AIDefaultNeutral : Settings.AIDefaultPlayer;
         }
     }
 }

@@ -22,6 +22,7 @@ public class Field : HexMB, IField {
     public IFactionMember FactionMember => cache.Get<FactionMember>();
     public GameObject GameObject => gameObject;
     public Transform Transform => transform;
+    public Vector3 Postion => transform.position;
     public int X { get; set; }
     public int Y { get; set; }
     public List<IField> nearbyFields { get; set; }
@@ -107,7 +108,7 @@ public class Field : HexMB, IField {
         GameObject.AddComponent<Capital>().Setup();
 
         SetUpFieldName(CitiesService
-            .GetNameForTown(),
+            .GetNameForCapital(),
             true
         );
 
