@@ -23,10 +23,16 @@ namespace UnityEngine {
 		}
 
 		/// <summary>Reads a JSON asset file; created is told the asset before its fields are read, so that cycles resolve.</summary>
-		internal static Object LoadFile(string file, Type type, Action<Object> created) {
+		internal static Object LoadFile(string file, Type type, Action<Object> created) =>
+			Parse(file, root => ReadAsset(root, type, Path.GetFileNameWithoutExtension(file), created));
+
+		/// <summary>Sets the fields of an existing object from a JSON asset file.</summary>
+		internal static void FillFromFile(object target, string file) => Parse<object>(file, root => { Fill(target, root); return null; });
+
+		static T Parse<T>(string file, Func<JsonElement, T> read) {
 			try {
 				using var doc = JsonDocument.Parse(File.ReadAllText(file), options);
-				return ReadAsset(doc.RootElement, type, Path.GetFileNameWithoutExtension(file), created);
+				return read(doc.RootElement);
 			} catch (Exception e) when (e is JsonException || e is FormatException || e is InvalidOperationException || e is ArgumentException) {
 				throw new FormatException($"Asset {file}: {e.Message}", e);
 			}

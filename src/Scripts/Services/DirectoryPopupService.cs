@@ -26,7 +26,7 @@ namespace Rendania.Services
             string text,
             string speakerName,
             Sprite speakerSprite,
-            Direction.InputLock inputLock)
+            Model.Direction.InputLock inputLock)
         {
             Controller.GameCanvas.directoryPopup
                 .Show(id, text, speakerName, speakerSprite, inputLock);
@@ -36,7 +36,7 @@ namespace Rendania.Services
             string id,
             float hideAfter,
             List<GoalModel> goals,
-            Direction.InputLock inputLock)
+            Model.Direction.InputLock inputLock)
         {
             Controller.GameCanvas.goalsPopup
                 .Show(id, hideAfter, goals, inputLock);

@@ -35,7 +35,7 @@ namespace Rendania.Services
             string popupId,
             float hideAfter,
             GoalModel[] goalsChanges,
-            Direction.InputLock inputLock)
+            Model.Direction.InputLock inputLock)
         {
             UpdateGoals(goalsChanges);
 

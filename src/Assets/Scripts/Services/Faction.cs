@@ -5,6 +5,15 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum Faction {
+	None,
+	Neutral,
+	Red,
+	Green,
+	Blue,
+	Magenta
+}
+
 public class FactionMember : HexMB, IFactionMember {
 
 	public FactionMember() {

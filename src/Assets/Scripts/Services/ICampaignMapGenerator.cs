@@ -6,6 +6,6 @@ using UnityEngine;
 namespace Rendania.Services { 
   public interface ICampaignMapGenerator {
 
-    Rendania.FieldsMap<IField> GenerateCompleteMap(IServices services, MapModel model, Transform parent);
+    FieldsMap<IField> GenerateCompleteMap(IServices services, MapModel model, Transform parent);
   }
 }

@@ -14,7 +14,7 @@ namespace Rendania.Services {
 
     void SpawnUnitsFor(Faction currentFaction);
 
-    void CityTaken(IField field, Faction attackerFaction, Faction loosingFaction, bool captured);
+    void CityTaken(IField field, Faction attackerFaction, Faction loosingFaction, bool fromUnit);
 
     int GetSpawnAmount(ICity city);
 

@@ -6,7 +6,7 @@ using UniRx;
 namespace Rendania.Services {
   public interface IRXService : IService {
     IObservable<long> EveryUpdate();
-    IObservable<Unit> NextFrame();
+    IObservable<UniRx.Unit> NextFrame();
     IObservable<T> FromCoroutine<T>(System.Func<IObserver<T>, System.Collections.IEnumerator> coroutine);
     IObservable<long> Timer(float seconds);
     IObservable<long> Interval(float seconds);

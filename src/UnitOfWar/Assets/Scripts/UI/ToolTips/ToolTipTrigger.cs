@@ -35,7 +35,7 @@ namespace Rendania.View
             ToolTipsService.HideToolTip(this);
             if(toBlock.Length > 0)
             {
-                RXService.TimerFrame().Subscribe(UnblockButtons);
+                RXService.TimerFrame(1).Subscribe(UnblockButtons);
             }
         }
 

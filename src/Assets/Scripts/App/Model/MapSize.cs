@@ -1,0 +1,7 @@
+namespace Rendania.Model {
+  public enum MapSize {
+    Small,
+    Medium,
+    Large
+  }
+}

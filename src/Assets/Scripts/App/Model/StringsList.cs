@@ -1,0 +1,9 @@
+using System;
+using System.Collections.Generic;
+
+namespace Rendania.Model {
+  [Serializable]
+  public class StringsList {
+    public List<string> list = new List<string>();
+  }
+}

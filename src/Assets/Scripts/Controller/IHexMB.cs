@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IHexMB {
+	GameObject gameObject { get; }
+
+	Transform transform { get; }
+}

@@ -1,0 +1,6 @@
+namespace Rendania.Controller {
+	public interface ISceneLoader {
+		void ShowMenu();
+		void ShowGame();
+	}
+}

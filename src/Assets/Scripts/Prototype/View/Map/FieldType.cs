@@ -1,0 +1,9 @@
+public enum FieldType {
+	Grass,
+	Water,
+	Mountain,
+	Town,
+	Capital,
+	Forest,
+	Snow
+}

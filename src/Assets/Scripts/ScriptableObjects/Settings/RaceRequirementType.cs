@@ -1,0 +1,9 @@
+namespace Rendania.Model
+{
+    public enum RaceRequirementType
+    {
+        GamesWon,
+        GamesPlayed,
+        PowersUsed
+    }
+}

@@ -1,0 +1,5 @@
+public interface IFactionMember {
+	Faction Faction { get; set; }
+
+	void DisplayFaction();
+}

@@ -1,0 +1,5 @@
+namespace Rendania.Services {
+  public interface IServicesLoader {
+    void Load();
+  }
+}

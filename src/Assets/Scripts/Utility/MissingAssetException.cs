@@ -1,0 +1,6 @@
+using System;
+
+public class MissingAssetException : Exception {
+	public MissingAssetException(string message) : base(message) {
+	}
+}

@@ -1,0 +1,7 @@
+namespace Rendania.Controller {
+  public interface IGameManager {
+    void OnMapReady();
+    void OnGameStart();
+    void OnGameEnd();
+  }
+}

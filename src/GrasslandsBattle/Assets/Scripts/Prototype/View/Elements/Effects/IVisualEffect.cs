@@ -1,0 +1,5 @@
+public interface IVisualEffect : IHexMB {
+    EffectType Type { get; }
+
+    void Show();
+}

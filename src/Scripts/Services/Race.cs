@@ -1,0 +1,8 @@
+public enum Race {
+	None,
+	Svarog,
+	Devana,
+	Nyja,
+	Veles,
+	Neutral
+}

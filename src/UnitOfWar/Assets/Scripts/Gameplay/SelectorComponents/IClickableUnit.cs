@@ -1,0 +1,7 @@
+using System;
+
+public interface IClickableUnit : IClickable
+{
+    void AddListner(Action<IUnit> onClick);
+    void RemoveListner(Action<IUnit> onClick);
+}

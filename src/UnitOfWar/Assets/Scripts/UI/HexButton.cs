@@ -1,0 +1,17 @@
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Rendania.View
+{
+    // A button that ignores clicks while blocked (a tooltip shown over it blocks it, ToolTipTrigger.toBlock).
+    public class HexButton : Button, IPointerClickHandler
+    {
+        public bool blocked;
+
+        void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
+        {
+            if (blocked) return;
+            OnPointerClick(eventData);
+        }
+    }
+}
