@@ -45,6 +45,7 @@ namespace Rendania.Example {
 						if (!before.Contains(shown) && (shown.transform.parent == null || before.Contains(shown.transform.parent.gameObject)))
 							Show(shown, output);
 					Pointer<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e));
+					Pointer<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
 					break;
 				case "drag":
 					if ((target = Find(Arg(1), output)) == null) return;
@@ -65,10 +66,14 @@ namespace Rendania.Example {
 			Engine.Run(AfterInput);
 		}
 
-		/// <summary>The active object with that name or path (its path's end); the last one drawn when several match.</summary>
+		/// <summary>The active object with that name or path (its path's end); the last one drawn when several match,
+		/// the N-th one drawn for NAME#N (as show numbers them).</summary>
 		public static GameObject Find(string name, TextWriter output = null) {
+			var nth = System.Text.RegularExpressions.Regex.Match(name, @"^(.+)#(\d+)$");
+			var path = nth.Success ? nth.Groups[1].Value : name;
 			var found = Engine.Roots.SelectMany(r => Walk(r, r.name))
-				.Where(p => p.path == name || p.path.EndsWith("/" + name)).Select(p => p.go).ToList();
+				.Where(p => p.path == path || p.path.EndsWith("/" + path)).Select(p => p.go).ToList();
+			if (nth.Success) found = found.Skip(int.Parse(nth.Groups[2].Value) - 1).Take(1).ToList();
 			if (found.Count == 0) output?.WriteLine($"no active object named {name}");
 			return found.LastOrDefault();
 		}
@@ -80,8 +85,16 @@ namespace Rendania.Example {
 				foreach (var p in Walk(child.gameObject, path + "/" + child.name)) yield return p;
 		}
 
-		/// <summary>What a raycast meets first: an active input blocker (a screen-wide UI image) covers the map's objects.</summary>
+		/// <summary>What a raycast meets first: the popup drawn last (its screen-wide background) covers everything outside it;
+		/// an active input blocker (a screen-wide UI image) covers the map's objects.</summary>
 		static bool Covered(GameObject target, TextWriter output) {
+			var root = target.transform;
+			while (root.parent != null) root = root.parent;
+			var popup = Engine.Roots.LastOrDefault(r => r.activeInHierarchy && r.GetComponent<Popup>() != null);
+			if (popup != null && root != popup.transform) {
+				output.WriteLine($"{target.name} is covered by {popup.name}");
+				return true;
+			}
 			for (var t = target.transform; t != null; t = t.parent)
 				if (t.GetComponent<Canvas>() != null) return false;
 			var cover = Engine.Roots.SelectMany(r => r.GetComponentsInChildren<Rendania.View.InputBlocker>())
@@ -135,7 +148,7 @@ namespace Rendania.Example {
 			new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = target, pointerEnter = target };
 
 		/// <summary>The active objects under go as an indented tree: texts, sprites, colours, buttons, toggles, inputs,
-		/// sounds playing, lights, particles, cameras. An object with nothing to show and nothing shown under it is left out.</summary>
+		/// animators (the trigger they got last), sounds playing, lights, particles, cameras. An object with nothing to show and nothing shown under it is left out.</summary>
 		public static void Show(GameObject go, TextWriter output) {
 			var text = new StringBuilder();
 			Describe(go, 0, text);
@@ -144,13 +157,13 @@ namespace Rendania.Example {
 
 		static bool Describe(GameObject go, int depth, StringBuilder text) {
 			if (!go.activeInHierarchy) return false;
-			var line = new StringBuilder(new string(' ', depth * 2) + go.name);
+			var line = new StringBuilder(new string(' ', depth * 2) + go.name + Nth(go));
 			int length = line.Length;
 			foreach (var c in go.GetComponents<Component>()) {
 				switch (c) {
 					case TMP_InputField i: line.Append($"  input \"{i.text}\""); break;
 					case TMP_Text t when t.enabled && !string.IsNullOrEmpty(t.text): line.Append($"  \"{t.text}\""); Colour(t.color, line); break;
-					case Image i when i.enabled && i.sprite != null: line.Append($"  sprite {i.sprite.name}"); Colour(i.color, line); break;
+					case Image i when i.enabled && i.sprite != null: line.Append($"  sprite {i.sprite.name}"); Colour(i.color, line); Scale(i.transform, line); break;
 					case SpriteRenderer s when s.enabled && s.sprite != null: line.Append($"  sprite {s.sprite.name}"); Colour(s.color, line); break;
 					case Button b: line.Append(b.interactable ? "  [button]" : "  [button, not interactable]"); break;
 					case Toggle t: line.Append(t.isOn ? "  [toggle on]" : "  [toggle off]"); break;
@@ -160,12 +173,26 @@ namespace Rendania.Example {
 					case Camera cam: line.Append(FormattableString.Invariant($"  camera at ({cam.transform.position.x:0.##}, {cam.transform.position.y:0.##}) size {cam.orthographicSize:0.##}")); break;
 				}
 			}
+			if (go.GetComponent<Animator>() is Animator animator && animator.enabled && animator.LastTrigger != null)
+				line.Append($"  animator {animator.LastTrigger}");
 			int at = text.Length;
 			text.AppendLine(line.ToString());
 			bool shown = line.Length > length;
 			foreach (Transform child in go.transform) shown |= Describe(child.gameObject, depth + 1, text);
 			if (!shown) text.Length = at;
 			return shown;
+		}
+
+		/// <summary>"#N" after a name its siblings share: the N-th active object of that name in drawing order (click NAME#N).</summary>
+		static string Nth(GameObject go) {
+			var parent = go.transform.parent;
+			if (parent == null || parent.Cast<Transform>().Count(t => t.gameObject.activeInHierarchy && t.name == go.name) < 2) return "";
+			return "#" + (Engine.Roots.SelectMany(r => Walk(r, "")).Select(p => p.go).Where(g => g.name == go.name).ToList().IndexOf(go) + 1);
+		}
+
+		/// <summary>A UI image stretched along x (a bar's fill).</summary>
+		static void Scale(Transform t, StringBuilder line) {
+			if (t.localScale.x != 1) line.Append(FormattableString.Invariant($" scale {t.localScale.x:0.###}"));
 		}
 
 		static void Colour(Color c, StringBuilder line) {

@@ -125,8 +125,12 @@ namespace Rendania.Example {
 			go.AddComponent<Canvas>();
 			Fill(go.AddComponent(type));
 			if (go.GetComponent<GameResultsPopup>() is GameResultsPopup results) {
+				UnityEngine.Object.Destroy(results.rankedManager.closeButton.gameObject);
 				results.rankedManager.closeButton = results.closeButton.gameObject.AddComponent<RectTransform>();
+				foreach (var slot in new[] { results.rankedManager.currentScore, results.rankedManager.personalBestScore })
+					slot.transform.SetParent(results.rankedManager.scoresPanel, false);
 				results.rankedManager.nickPicker.SetActive(false);
+				results.campaignManager.nextMapText.transform.SetParent(results.campaignManager.nextMapButton.transform, false);
 			}
 			return go;
 		}
@@ -201,6 +205,8 @@ namespace Rendania.Example {
 					r.seasonButtons = Settings.RankedSeason.Select((_, i) => Child<SeasonButton>(r.transform, "Season" + (i + 1))).ToArray();
 					r.slots = Enumerable.Range(1, Settings.RankedSeason.Max(s => s.maps.Count))
 						.Select(i => Child<RankedMapSlot>(r.transform, "Map" + i)).ToArray();
+					foreach (var slot in r.slots)
+						slot.raceLocked.text = I2.Loc.LocalizationManager.GetTranslation(I2.Loc.ScriptTerms.ScreensRanked.RaceLocked);
 				});
 				var ranking = m.rankedScreen.ranking;
 				ranking.slots = Enumerable.Range(1, 10).Select(i => Child<RankingSlot>(ranking.transform, "Rank" + i)).ToArray();
@@ -213,8 +219,11 @@ namespace Rendania.Example {
 				m.campaignScreen.SetActive(false);
 			});
 			Child<MenuGraphicReferences>(null, "MenuGraphicReferences", BlankArt);
-			Child<MenuEffectsManager>(null, "MenuEffects", e =>
-				e.lightnings = new[] { Child<ParticleSystem>(e.transform, "Lightning1"), Child<ParticleSystem>(e.transform, "Lightning2") });
+			// Times into the menu track (its placeholder lasts a second): the sun rises, shines and hides, then the lightning.
+			Child<MenuEffectsManager>(null, "MenuEffects", e => {
+				(e.sunStartTime, e.sunRisingTime, e.sunPeakTime, e.sunHidingTime, e.lightningTime) = (0.1f, 0.2f, 0.3f, 0.2f, 0.9f);
+				e.lightnings = new[] { Child<ParticleSystem>(e.transform, "Lightning1"), Child<ParticleSystem>(e.transform, "Lightning2") };
+			});
 			Child<CanvasSpaceToolTipsParent>(canvas.transform, "ToolTips");
 		}
 
@@ -227,6 +236,8 @@ namespace Rendania.Example {
 					new[] { Faction.Red, Faction.Green, Faction.Blue, Faction.Magenta, Faction.Neutral }
 						.Select(f => Child<FactionElement>(b.transform, f.ToString(), e => e.faction = f)).ToList());
 			});
+			var fill = screen.powerButton.progressBar.fill;
+			fill.gameObject.AddComponent<Image>().sprite = Art(screen.powerButton.progressBar, "fill");
 			foreach (var hidden in new HexMB[] { screen.directoryPopup, screen.goalsPopup })
 				hidden.SetActive(false);
 			screen.inputBlocker.blocker.SetActive(false);

@@ -86,7 +86,9 @@ namespace UnityEngine {
 		public RuntimeAnimatorController runtimeAnimatorController;
 		[NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
 		[NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetTrigger(string name) => triggers.Add(name);
+		public void SetTrigger(string name) { triggers.Add(name); LastTrigger = name; }
+		/// <summary>Stand-in only: the trigger set last (the state the animator goes to).</summary>
+		[field: NonSerialized] public string LastTrigger { get; private set; }
 		public void ResetTrigger(string name) => triggers.Remove(name);
 		/// <summary>Stand-in only: whether the trigger is set.</summary>
 		public bool IsTriggerSet(string name) => triggers.Contains(name);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public static class ListShuffler {
 	public static void Shuffle<T>(this List<T> list, System.Random rng) {
 		for (int i = list.Count - 1; i > 0; i--)
-			Swap(list, i, rng.Next(i + 1));
+			Swap(list, i, rng != null ? rng.Next(i + 1) : UnityEngine.Random.Range(0, i + 1));
 	}
 
 	public static List<T> ShuffleToNew<T>(List<T> list, System.Random rng) {

@@ -117,7 +117,7 @@ namespace Rendania.Services {
           level++;
 
           if (Settings.CampaignChapters[chapters].maps[maps] == map) {
-            break;
+            return level;
           }
         }
         

@@ -32,6 +32,7 @@ namespace Rendania.View
 
         public void OnDisable()
         {
+            pickedMap = null;
             SwitchPlay(false);
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Rendania.Services;
 using Rendania.Services.AI;
@@ -5,9 +6,10 @@ using UnityEngine;
 
 namespace Rendania.AI.Actions {
   // A unit with a patrol path walks it: from a point of the path on to the next (round and round),
-  // from elsewhere back to the nearest point.
+  // on the way still to that point, from elsewhere back to the nearest point.
   [CreateAssetMenu(menuName = "Hex/AI/Actions/Patrol")]
   public class PatrolAction : AIAction {
+    private readonly Dictionary<IUnit, Vector2Int> heading = new Dictionary<IUnit, Vector2Int>();
 
     public override AIMoveAnalysis IsPossible(IUnit unit, IServices services) {
       Vector2Int[] path = unit.PatrolPath;
@@ -16,11 +18,13 @@ namespace Rendania.AI.Actions {
       }
 
       int here = System.Array.IndexOf(path, unit.Field.ToVector());
-      IField next = here >= 0
-        ? services.MapService.GetField(path[(here + 1) % path.Length])
-        : path.Select(p => services.MapService.GetField(p))
-              .OrderBy(f => services.PathFindingService.Distance(unit.Field, f))
-              .First();
+      if (here >= 0) {
+        heading[unit] = path[(here + 1) % path.Length];
+      } else if (!heading.ContainsKey(unit) || System.Array.IndexOf(path, heading[unit]) < 0) {
+        heading[unit] = path.OrderBy(p => services.PathFindingService.Distance(unit.Field, services.MapService.GetField(p))).First();
+      }
+
+      IField next = services.MapService.GetField(heading[unit]);
 
       if (next == unit.Field || Blocked(unit, next, services)) {
         return NotPossible(unit);
