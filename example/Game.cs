@@ -138,6 +138,10 @@ namespace Rendania.Example {
 		static GameObject PickScreen() {
 			var go = Node("PickScreen");
 			Add<PickScreen>(go, p => {
+				p.playButton = Child<PlayButton>(go.transform, "playButton", b => {
+					b.raceTextContainer = Node("raceTextContainer", b.transform);
+					b.raceText = Child<TMPro.TextMeshProUGUI>(b.raceTextContainer.transform, "raceText");
+				});
 				p.racePicker = Child<RacePicker>(go.transform, "racePicker", r => r.RaceButtons =
 					new[] { Race.Svarog, Race.Devana, Race.Nyja, Race.Veles }
 						.Select(race => Child<RaceButton>(r.transform, race.ToString(), b => b.race = race)).ToList());
