@@ -81,21 +81,40 @@ namespace Rendania.Tests {
 			Assert.False(join.IsPossible(strong, Services).isPossible);
 		}
 
+		// Unit 21's patrol moves as logged: the field it stood on and the path point it headed for.
+		static System.Collections.Generic.List<(IField from, IField to)> PatrolMoves(GameRun game) => game.Logs
+			.Where(l => l.Contains("Unit 21 Blue") && l.Contains("PatrolAction"))
+			.Select(l => (FieldIn(l, l.IndexOf(" on [")), FieldIn(l, l.LastIndexOf('[')))).ToList();
+
+		static IField FieldIn(string log, int at) {
+			var xy = log.Substring(log.IndexOf('[', at) + 1).Split(']')[0].Split(',');
+			return Field(int.Parse(xy[0]), int.Parse(xy[1]));
+		}
+
 		[Fact]
 		public void APatrollingUnitWalksItsPath() {
 			using var game = new GameRun(data => {
 				Directory.CreateDirectory(Path.Combine(data, "CognitoSync"));
 				File.WriteAllText(Path.Combine(data, "CognitoSync", "PlayerState.json"),
 					"{\"finishedMaps\":\"{\\\"list\\\":[\\\"tutorial-1\\\",\\\"tutorial-2\\\",\\\"border-1\\\"]}\"}");
+				Random.InitState(1);
 			});
 			game.Do("wait 5", "click CampaignButton", "click CampaignSlot(Clone)#4", "wait 5", "click closeButton", "wait 5");
 			IUnit patrol = Services.UnitsService.GetAllUnits(Faction.Blue).Single(u => u.Id == 21);
 			Assert.Equal(new Vector2Int(5, 1), patrol.Field.ToVector());
 
-			Pass(game, () => patrol.Field == Field(5, 5), 30);
+			// The map's dialogs may come in the AI's turn too (the storm): they are closed whenever shown.
+			for (int i = 0; i < 20 && PatrolMoves(game).Count < 2; i++)
+				game.Do("wait 3", "click closeButton", Services.TurnService.Current == Faction.Red ? "click nextButton" : "wait 0");
 
-			Assert.Equal(new Vector2Int(5, 5), patrol.Field.ToVector());
-			Assert.Contains(game.Logs, l => l.Contains("Unit 21 Blue") && l.Contains("PatrolAction"));
+			var moves = PatrolMoves(game);
+			// From its start it heads for the path's next point, and keeps to it from where it stopped on the way
+			// (the map's own triggers may take the unit away before a second move).
+			Assert.Equal((Field(5, 1), Field(5, 5)), moves[0]);
+			if (moves.Count > 1) {
+				Assert.Equal(Field(5, 5), moves[1].to);
+				Assert.True(Services.PathFindingService.Distance(moves[1].from, Field(5, 5)) < Services.PathFindingService.Distance(Field(5, 1), Field(5, 5)));
+			}
 		}
 
 		[Fact]
