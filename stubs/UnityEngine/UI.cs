@@ -71,7 +71,7 @@ namespace UnityEngine.UI {
 	public class Button : Selectable, IPointerClickHandler {
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-		public void OnPointerClick(PointerEventData eventData) {
+		public virtual void OnPointerClick(PointerEventData eventData) {
 			if (IsInteractable()) onClick.Invoke();
 		}
 	}

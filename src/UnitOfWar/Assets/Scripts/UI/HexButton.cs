@@ -4,14 +4,14 @@ using UnityEngine.UI;
 namespace Rendania.View
 {
     // A button that ignores clicks while blocked (a tooltip shown over it blocks it, ToolTipTrigger.toBlock).
-    public class HexButton : Button, IPointerClickHandler
+    public class HexButton : Button
     {
         public bool blocked;
 
-        void IPointerClickHandler.OnPointerClick(PointerEventData eventData)
+        public override void OnPointerClick(PointerEventData eventData)
         {
             if (blocked) return;
-            OnPointerClick(eventData);
+            base.OnPointerClick(eventData);
         }
     }
 }
