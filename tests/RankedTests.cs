@@ -62,6 +62,16 @@ namespace Rendania.Tests {
 			Assert.DoesNotContain("sendToggle", again);
 			Assert.Contains("RankedButton", Play(game, "click closeButton", "wait 3", "show"));
 			Assert.Equal(Difficulty.Medium, Services.PlayerStateService.GetPersonalBestFor("ranked-s1-valley").difficulty);
+
+			// A second player, with a data folder of their own and the same table, adds a row of their own.
+			var table = File.ReadAllText(Path.Combine(game.Data, "DynamoDB.json"));
+			using var second = new GameRun(data => { GameRun.TutorialFinished(data); File.WriteAllText(Path.Combine(data, "DynamoDB.json"), table); });
+			Play(second, "wait 3");
+			Win(second, "Hard");
+			Play(second, "type inputField Bob", "click saveButton", "click closeButton", "wait 3");
+			var both = Play(second, "click RankedButton", "click Map1", "show ranking");
+			Assert.Contains("Rank1\n    playerName  \"Bob\"", both);
+			Assert.Contains("Rank2\n    playerName  \"Zorya\"", both);
 		}
 
 		[Fact]

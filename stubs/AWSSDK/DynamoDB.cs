@@ -54,12 +54,20 @@ namespace Amazon.DynamoDBv2 {
     static List<Item> Rows(Dictionary<string, List<Item>> tables, string table) =>
       tables.TryGetValue(table, out var rows) ? rows : tables[table] = new List<Item>();
 
-    // Adds the item, replacing the one with the same hash key.
+    // The server's key schema, which is configured on the server, not in the object model: the ranked maps hold a row
+    // per map and player. Another table is keyed by the hash key of the type saved to it.
+    static readonly Dictionary<string, string[]> keys = new Dictionary<string, string[]> {
+      ["FullRankedMaps"] = new[] { "Id", "PlayerId" }
+    };
+
+    // Adds the item, replacing the one with the same key.
     internal static void Put(string table, string hashKey, Item item) {
-      if (!item.TryGetValue(hashKey, out var key)) throw new InvalidOperationException($"The item has no hash key {hashKey}");
+      var key = keys.TryGetValue(table, out var names) ? names : new[] { hashKey };
+      var missing = key.FirstOrDefault(name => !item.ContainsKey(name));
+      if (missing != null) throw new InvalidOperationException($"The item has no key {missing}");
       var tables = Read();
       var rows = Rows(tables, table);
-      rows.RemoveAll(row => Same(row, hashKey, key));
+      rows.RemoveAll(row => key.All(name => Same(row, name, item[name])));
       rows.Add(item);
       LocalFiles.Write(FilePath, JsonSerializer.Serialize(tables, json));
     }
