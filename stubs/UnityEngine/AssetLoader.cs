@@ -1,4 +1,7 @@
-// Stand-in for Unity's asset deserialization: JSON asset files read into objects field by field (see DESIGN.md "Data").
+// Stand-in for Unity's asset deserialization: the JSON asset files of src/Assets (Resources, and the asset bundles'
+// folders in StreamingAssets) read into objects field by field: fields and enums by name, a string in an asset or art
+// field the path of another asset, "$type" naming the class of an abstract field; then OnEnable. Art that has no
+// file is a blank placeholder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +12,7 @@ using System.Text.Json;
 
 namespace UnityEngine {
 	internal static class AssetLoader {
-		static readonly Type[] art = { typeof(Sprite), typeof(AudioClip), typeof(RuntimeAnimatorController), typeof(Texture2D), typeof(Material) };
+		static readonly Type[] art = { typeof(Sprite), typeof(AudioClip), typeof(RuntimeAnimatorController) };
 		static readonly JsonDocumentOptions options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
 		static Dictionary<string, List<Type>> typesByName;
 

@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine {
 	public class Sprite : Object { }
-	public class Texture2D : Object { }
-	public class Material : Object { }
 	public class RuntimeAnimatorController : Object { }
 
 	public class AudioClip : Object {
@@ -49,11 +47,6 @@ namespace UnityEngine {
 			return new Vector3(pos.x + (p.x / Screen.width - 0.5f) * 2 * orthographicSize * Aspect,
 				pos.y + (p.y / Screen.height - 0.5f) * 2 * orthographicSize, p.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) {
-			var pos = transform.position;
-			return new Vector3(((p.x - pos.x) / (2 * orthographicSize * Aspect) + 0.5f) * Screen.width,
-				((p.y - pos.y) / (2 * orthographicSize) + 0.5f) * Screen.height, p.z - pos.z);
-		}
 	}
 
 	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -90,8 +83,6 @@ namespace UnityEngine {
 		/// <summary>Stand-in only: the trigger set last (the state the animator goes to).</summary>
 		[field: NonSerialized] public string LastTrigger { get; private set; }
 		public void ResetTrigger(string name) => triggers.Remove(name);
-		/// <summary>Stand-in only: whether the trigger is set.</summary>
-		public bool IsTriggerSet(string name) => triggers.Contains(name);
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
 	}

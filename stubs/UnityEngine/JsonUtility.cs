@@ -27,12 +27,5 @@ namespace UnityEngine {
 		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 		public static object FromJson(string json, Type type) =>
 			string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options);
-		public static void FromJsonOverwrite(string json, object target) {
-			using var doc = JsonDocument.Parse(json);
-			foreach (var p in doc.RootElement.EnumerateObject()) {
-				var f = Array.Find(Cloner.Fields(target.GetType()), x => x.Name == p.Name);
-				f?.SetValue(target, p.Value.Deserialize(f.FieldType, options));
-			}
-		}
 	}
 }

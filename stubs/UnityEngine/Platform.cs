@@ -58,7 +58,6 @@ namespace UnityEngine {
 		public static void Log(object message) => Write(message?.ToString(), LogType.Log);
 		public static void LogWarning(object message) => Write(message?.ToString(), LogType.Warning);
 		public static void LogError(object message) => Write(message?.ToString(), LogType.Error);
-		public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Log);
 		public static void LogException(Exception e) => Write(e.GetType().Name + ": " + e.Message, LogType.Exception, e.ToString());
 
 		/// <summary>Prints the message (an exception with its stack) and raises logMessageReceived; errors carry the stack.</summary>
@@ -101,12 +100,8 @@ namespace UnityEngine {
 		internal static void Reset() => values = null;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch {
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
 	}
 
 	/// <summary>Input state that the host (example or test) sets.</summary>

@@ -34,5 +34,6 @@ namespace TMPro {
 				m_Text = value;
 				onValueChanged.Invoke(value);
 			}
-		}	}
+		}
+	}
 }

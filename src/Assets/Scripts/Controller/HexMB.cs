@@ -75,7 +75,7 @@ public class HexMB : MonoBehaviour, IHexMB, IPointerClickHandler, IPointerDownHa
 	// Adds a click listener; with sound the click also plays the button sound.
 	protected void AddButtonEvent(Button button, UnityAction action, bool withSound = true) {
 		if (withSound)
-			button.onClick.AddListener(PlayButtonSound);
+			button.onClick.AddListener(() => SoundsManager.PlayButtonSound());
 		button.onClick.AddListener(action);
 	}
 
@@ -94,10 +94,6 @@ public class HexMB : MonoBehaviour, IHexMB, IPointerClickHandler, IPointerDownHa
 				if (button != null)
 					button.interactable = true;
 		});
-	}
-
-	void PlayButtonSound() {
-		SoundsManager.PlaySoundEffect(SoundReferences.ButtonClick);
 	}
 
 	public void OnPointerClick(PointerEventData eventData) {
