@@ -767,7 +767,7 @@ namespace Rendania.Model.Direction {
 		
 		private void UseVelesPower(IField field)
 		{
-			if (field.IsTown())
+			if (!field.IsTown())
 			{
 				Log.Error(string.Format("{0} can't execute Veles's power, {1} is {2}. That is not supported!", this, field, field.Type));
 				return;

@@ -68,9 +68,9 @@ public class CameraMover : HexMB, IDragHandler, IBeginDragHandler, IEndDragHandl
         delta -= delta * Settings.CameraDragDeccelerationRate * Time.unscaledDeltaTime;
         UpdateCameraPosition(delta * Settings.CameraDragSpeed);
 
-        if (delta.y > 0 && delta.y < epsilon || delta.y < 0 && delta.y > -epsilon)
+        if (delta.y >= 0 && delta.y < epsilon || delta.y < 0 && delta.y > -epsilon)
         {
-            if (delta.x > 0 && delta.x < epsilon || delta.x < 0 && delta.x > -epsilon)
+            if (delta.x >= 0 && delta.x < epsilon || delta.x < 0 && delta.x > -epsilon)
             {
                 inertia = false;
             }

@@ -42,6 +42,7 @@ namespace Rendania.Services
             {
                 effect = pool[type][0];
                 pool[type].Remove(effect);
+                effect.transform.SetParent(shouldParent ? transform : effectsParent);
             }
             else
             {
@@ -66,6 +67,7 @@ namespace Rendania.Services
                 pool[effect.Type] = new List<IVisualEffect>();
             }
 
+            effect.transform.SetParent(effectsParent);
             pool[effect.Type].Add(effect);
         }
 

@@ -92,11 +92,11 @@ public class MainController : MonoBehaviour, IController {
 	
 	private void OnDestroy()
 	{
-		Instance = null;
+		if (Instance == (IController)this) Instance = null;
 	}
 
     private void OnDisable()
     {
-		Services.Destroy();
+		Services?.Destroy();
     }
 }

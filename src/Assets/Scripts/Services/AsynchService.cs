@@ -19,6 +19,7 @@ namespace Rendania.Services {
 
         public void ExecuteAfter(Action toExecute, float delay)
         {
+            StopExecution(toExecute);
             asyncOperations.Add(toExecute, gameObject.StartCoroutine(ExecuteAfterCoroutine(toExecute, delay)));
         }
 

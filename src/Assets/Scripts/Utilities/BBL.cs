@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Rendania {
   public static class BBL {
@@ -30,7 +31,7 @@ namespace Rendania {
 
     private static float TryParseToFloat(BBLCondition condition, string value) {
       try {
-        return string.IsNullOrEmpty(value) ? 0 : float.Parse(value);
+        return string.IsNullOrEmpty(value) ? 0 : float.Parse(value, CultureInfo.InvariantCulture);
       } catch {
         throw new BBLParserException(condition, $"Can't parse value: {value} to float");
       }
@@ -54,9 +55,9 @@ namespace Rendania {
     }
 
     public static string TryToChangeNumberValue(string current, string change) {
-      float currentValue = float.Parse(current);
-      float changeValue = float.Parse(change);
-      return (currentValue + changeValue).ToString();
+      float currentValue = float.Parse(current, CultureInfo.InvariantCulture);
+      float changeValue = float.Parse(change, CultureInfo.InvariantCulture);
+      return (currentValue + changeValue).ToString(CultureInfo.InvariantCulture);
     }
   }
   

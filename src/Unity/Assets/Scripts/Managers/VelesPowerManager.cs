@@ -7,6 +7,7 @@ public class VelesPowerManager
 {
     private readonly IServices services;
     private readonly Action<bool> onComplete;
+    private Faction faction;
 
     public VelesPowerManager(IServices services, Action<bool> onComplete)
     {
@@ -16,6 +17,7 @@ public class VelesPowerManager
 
     public void ManagePower()
     {
+        faction = services.TurnService.Current;
         services.SelectorService.UnpickUnit();
         services.SelectorService.HideAviableUnits();
         AddListners();
@@ -25,20 +27,20 @@ public class VelesPowerManager
     private void AddListners()
     {
         services.MapService.Map.fields.ForEach(f => f.Clickable.AddListner(OnFieldClicked));
-        services.UnitsService.GetAllUnits(services.TurnService.Current)
+        services.UnitsService.GetAllUnits(faction)
                 .ForEach(u => u.Clickable.AddListner(OnFriendlyUnitClicked));
         services.TurnService.OnNextTurn += OnNewTurn;
     }
 
     private void HighlightFriendlyCities()
     {
-        var cities = services.CitiesService.Towns.FindAll(c => c.FactionMember.Faction == services.TurnService.Current);
+        var cities = services.CitiesService.Towns.FindAll(c => c.FactionMember.Faction == faction);
         cities.ForEach(c => c.Clickable.Highlight(false));
     }
 
     private void UnhighlightFriendlyCities()
     {
-        var cities = services.CitiesService.Towns.FindAll(c => c.FactionMember.Faction == services.TurnService.Current);
+        var cities = services.CitiesService.Towns.FindAll(c => c.FactionMember.Faction == faction);
         cities.ForEach(c => c.Clickable.UnHighlight());
     }
 
@@ -73,7 +75,7 @@ public class VelesPowerManager
     private void RemoveListners()
     {
         services.MapService.Map.fields.ForEach(f => f.Clickable.RemoveListner(OnFieldClicked));
-        services.UnitsService.GetAllUnits(services.TurnService.Current)
+        services.UnitsService.GetAllUnits(faction)
                 .ForEach(u => u.Clickable.RemoveListner(OnFriendlyUnitClicked));
         services.TurnService.OnNextTurn -= OnNewTurn;
     }

@@ -85,11 +85,12 @@ namespace Rendania.Services
         private float GetDecreaseRate(Faction faction)
         {
             var count = charges[faction].count;
-            var rate = Services.MapModelService.PossessedPowersChargeDecreaser;
+            var decreaser = Services.MapModelService.PossessedPowersChargeDecreaser;
+            var rate = 1f;
 
             for (int i = 0; i < count; i++)
             {
-                rate *= rate;
+                rate *= decreaser;
             }
 
             return rate;

@@ -174,6 +174,7 @@ public class MapService : Service, IMapService {
                 }
             }
         }
+        if(reach < 2) return;
         foreach(var field in immediates) {
             foreach(var nearbyField in field.nearbyFields) {
                 if(nearbyField.Accessible && !immediates.Contains(nearbyField)) {

@@ -34,6 +34,7 @@ public class NeutralFactionService : Service, INeutralFactionService {
         for(int i = 0; i < count; i++) {
             Services.UnitsPoolService.LoadUnit(new UnitSetupCommand(RandomUnitsNum(), fields[i], Faction.Neutral), Race.Neutral, null);
         }
+        spawnedUnits += count;
     }
 
     int RandomUnitsNum() {
@@ -50,7 +51,6 @@ public class NeutralFactionService : Service, INeutralFactionService {
                 amount++;
             }
         }
-        spawnedUnits += amount;
         return Mathf.Min(maxToSpawn, amount);
     }
 

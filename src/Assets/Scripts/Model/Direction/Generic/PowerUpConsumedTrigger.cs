@@ -26,8 +26,8 @@ namespace Rendania.Model.Direction
         {
             if (anyFaction)
                 return true;
-            if (exceptFaction && this.faction != faction)
-                return true;
+            if (exceptFaction)
+                return this.faction != faction;
             return this.faction == faction;
         }
 

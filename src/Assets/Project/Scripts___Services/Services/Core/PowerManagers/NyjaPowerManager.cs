@@ -7,6 +7,7 @@ using UnityEngine;
 public class NyjaPowerManager {
     readonly IServices services;
     readonly Action<bool> onComplete;
+    Faction faction;
 
     public NyjaPowerManager(IServices services, Action<bool> onComplete) {
         this.services = services;
@@ -14,6 +15,7 @@ public class NyjaPowerManager {
     }
 
     public void ManagePower() {
+        faction = services.TurnService.Current;
         services.SelectorService.UnpickUnit();
         services.SelectorService.HideAviableUnits();
         AddListners();
@@ -22,17 +24,17 @@ public class NyjaPowerManager {
 
     void AddListners () {
         services.MapService.Map.fields.ForEach(f => f.Clickable.AddListner(OnFieldClicked));
-        services.UnitsService.GetAllUnits(services.TurnService.Current).ForEach(u => u.Clickable.AddListner(OnFriendlyUnitClicked));
+        services.UnitsService.GetAllUnits(faction).ForEach(u => u.Clickable.AddListner(OnFriendlyUnitClicked));
         services.TurnService.OnNextTurn += OnNewTurn;
     }
 
     void HighlightEnemyUnits() {
-        List<IUnit> enemies = services.UnitsService.GetAllEnemyUnitsFor(services.TurnService.Current);
+        List<IUnit> enemies = services.UnitsService.GetAllEnemyUnitsFor(faction);
         enemies.ForEach(u => u.Clickable.Highlight(true));
     }
 
     void UnhighlightEnemyUnits() {
-        List<IUnit> enemies = services.UnitsService.GetAllEnemyUnitsFor(services.TurnService.Current);
+        List<IUnit> enemies = services.UnitsService.GetAllEnemyUnitsFor(faction);
         enemies.ForEach(u => u.Clickable.UnHighlight());
     }
 
@@ -79,7 +81,7 @@ public class NyjaPowerManager {
 
     void RemoveListners() {
         services.MapService.Map.fields.ForEach(f => f.Clickable.RemoveListner(OnFieldClicked));
-        services.UnitsService.GetAllUnits(services.TurnService.Current).ForEach(u => u.Clickable.RemoveListner(OnFriendlyUnitClicked));
+        services.UnitsService.GetAllUnits(faction).ForEach(u => u.Clickable.RemoveListner(OnFriendlyUnitClicked));
         services.TurnService.OnNextTurn -= OnNewTurn;
     }
 

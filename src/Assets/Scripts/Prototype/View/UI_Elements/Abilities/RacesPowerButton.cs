@@ -78,8 +78,8 @@ namespace Rendania.View {
         void UpdateChargesCounter(Faction faction) {
             var newCharges = RacesService.GetPowerCharges(faction);
 
-            lastUpdateFaction = faction;
             Animate(newCharges);
+            lastUpdateFaction = faction;
             SetCounter(newCharges);
             SetInteractable(newCharges > 0);
         }

@@ -7,6 +7,7 @@ public abstract class Clickable : HexMB, IClickable {
     [SerializeField] private PolygonCollider2D polygonCollider;
 
     bool onCooldown;
+    Coroutine cooldown;
     bool highlighted;
 
     public abstract void Pick();
@@ -19,7 +20,7 @@ public abstract class Clickable : HexMB, IClickable {
     public virtual void Click() {
         if (polygonCollider.enabled) {
             Pick();
-            StartCoroutine(Cooldown());
+            cooldown = StartCoroutine(Cooldown());
         }
     }
 
@@ -48,7 +49,7 @@ public abstract class Clickable : HexMB, IClickable {
     }
 
     public void ResetState() {
-        StopCoroutine(Cooldown());
+        if (cooldown != null) StopCoroutine(cooldown);
         polygonCollider.enabled = true;
         onCooldown = false;
         UnHighlight();
