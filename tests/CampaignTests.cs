@@ -1,5 +1,8 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using Rendania.Model;
+using Rendania.Model.Direction;
 using Rendania.Services;
 using UnityEngine.Analytics;
 using Xunit;
@@ -85,6 +88,46 @@ namespace Rendania.Tests {
 			Assert.Equal(18, Services.UnitsService.GetUnitAt(fields.GetField(1, 3)).Count);
 			Services.UnitsService.GetUnitAt(fields.GetField(1, 3)).Reinforce(40, 50);
 			Assert.Contains("PowerUpPower(Clone)", Play(game, "show [3,3]"));
+		}
+
+		[Fact]
+		public void BorderTownsEnemyBlessesItsTownOnItsThirdTurn() {
+			using var game = new GameRun(GameRun.TutorialFinished);
+			Play(game, "wait 3", "click CampaignButton", "click CampaignSlot(Clone)#3", "wait 3", "click closeButton", "wait 5");
+			for (var i = 0; i < 6 && Services.TurnService.TurnCount < 4; i++) Play(game, "click nextButton", "wait 10");
+			Assert.Contains("upgradeIcon  sprite", Play(game, "show [8,3]"));
+			Assert.DoesNotContain(game.Logs, line => line.Contains("can't execute"));
+		}
+
+		[Fact]
+		public void APowerUpTriggerForAllButOneFactionIgnoresThatFaction() {
+			using var game = new GameRun(data => {
+				Finished("tutorial-1")(data);
+				foreach (var trigger in UnityEngine.Resources.Load<MapModel>("Campaign/Tutorial2").mapTriggers.OfType<PowerUpConsumedTrigger>())
+					trigger.exceptFaction = true;
+			});
+			Play(game, "wait 3", "click closeButton", "wait 2", "click Unit[2,2]", "click [1,2]", "wait 1");
+			Assert.Equal(20, Services.UnitsService.GetUnitAt(Services.MapService.GetField(1, 2)).Count);
+			Assert.Equal(0, Services.RacesService.GetPowerCharges(Faction.Red));
+		}
+
+		[Fact]
+		public void BlackboardNumbersReadTheSameInACommaCulture() {
+			using var game = new GameRun();
+			game.Do("wait 3");
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try {
+				var add = UnityEngine.ScriptableObject.CreateInstance<ChangeBlackboardNumValue>();
+				(add.toSetName, add.toSetvalue) = ("gold", 1.5f);
+				add.Execute();
+				add.Execute();
+				var board = Services.DirectorService.Blackboard;
+				Assert.True(board.IsValid(new BBLCondition { toCheckName = "gold", bblOperator = BBLOperator.EqualTo, toCheckAgainst = "3" }));
+				Assert.True(board.IsValid(new BBLCondition { toCheckName = "gold", bblOperator = BBLOperator.GreaterThan, toCheckAgainst = "2.5" }));
+			} finally {
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

@@ -15,8 +15,8 @@ namespace Rendania.Tests {
 		static IUnit At(IField field) => S.UnitsService.GetUnitAt(field);
 
 		// From the menu: a quick game as Red (capital [1,1]) with Devana, the race owned from the start.
-		static GameRun QuickGame() {
-			var game = new GameRun(GameRun.TutorialFinished);
+		static GameRun QuickGame(Action<string> before = null) {
+			var game = new GameRun(data => { GameRun.TutorialFinished(data); before?.Invoke(data); });
 			game.Do("wait 5", "click RandomButton", "click Devana", "click playButton", "wait 3", "click [1,1]", "wait 2");
 			return game;
 		}
@@ -168,6 +168,41 @@ namespace Rendania.Tests {
 		}
 
 		[Fact]
+		public void TheNeutralsWholeGameLimitCountsOnlyTheUnitsThatSpawned() {
+			using var game = QuickGame(data => {
+				var info = UnityEngine.Resources.Load<NeutralRaceInfo>("Settings/NeutralRaceInfo");
+				(info.MinNeutralUnitsPerTurn, info.MaxNeutralUnits, info.MaxNeutralUnitsWholeGame) = (1, 1, 2);
+			});
+			S.NeutralFactionService.SpawnUnits();
+			S.NeutralFactionService.SpawnUnits();
+			var neutral = Assert.Single(S.UnitsService.GetAllUnits(Faction.Neutral));
+			neutral.KillUnits(neutral.Count);
+			S.NeutralFactionService.SpawnUnits();
+			Assert.Single(S.UnitsService.GetAllUnits(Faction.Neutral));
+		}
+
+		[Fact]
+		public void EachChargeHeldSlowsTheChargingOnce() {
+			using var game = QuickGame();
+			var progress = S.RacesService.GetPowerChargeProgress(Faction.Red);
+			S.RacesService.AddPowerChage(Faction.Red);
+			S.RacesService.FactionTakenField(Faction.Red, Faction.Neutral);
+			var rate = S.MapModelService.PossessedPowersChargeDecreaser;
+			Assert.Equal(progress + S.MapModelService.DevanaChargePerField * rate * rate, S.RacesService.GetPowerChargeProgress(Faction.Red), 4);
+		}
+
+		[Fact]
+		public void ADelayScheduledAgainRunsOnce() {
+			using var game = QuickGame();
+			var runs = 0;
+			Action count = () => runs++;
+			S.AsynchService.ExecuteAfter(count, 1);
+			S.AsynchService.ExecuteAfter(count, 1);
+			game.Do("wait 2");
+			Assert.Equal(1, runs);
+		}
+
+		[Fact]
 		public void APowerUpGoesToTheUnitThatStepsOnIt() {
 			using var game = QuickGame();
 			var units = Enum.GetValues<PowerUpType>().ToDictionary(type => type, type => {
@@ -215,6 +250,17 @@ namespace Rendania.Tests {
 			game.Do("click nextButton", "wait 3", "click powerButton", "click " + town);
 			Assert.Contains("upgradeIcon  sprite", game.Do("show " + town));
 			Assert.Contains("VelesPowerEffect(Clone)", game.Do("show Effects"));
+
+			// Called off by the turn's end, Veles's power leaves no highlight and no click that still uses it.
+			var other = S.CitiesService.Towns.First(t => t != town && S.UnitsService.FieldIsEmpty(t));
+			S.MapService.GrantField(other, Faction.Magenta);
+			Place(Faction.Magenta, 5, other);
+			S.RacesService.AddPowerChage(Faction.Magenta);
+			Assert.Contains("Highlight", game.Do("click powerButton", "show " + other));
+			Assert.DoesNotContain("Highlight", game.Do("click nextButton", "wait 3", "show " + other));
+			for (var i = 0; i < 6 && S.TurnService.Current != Faction.Magenta; i++) game.Do("click nextButton", "wait 3");
+			game.Do("click Unit" + other);
+			Assert.DoesNotContain("upgradeIcon  sprite", game.Do("show " + other));
 		}
 
 		[Fact]

@@ -20,5 +20,17 @@ namespace Rendania.Tests {
 			Assert.Contains("CampaignButton", screen);
 			Assert.DoesNotContain("[0,0]", screen);
 		}
+
+		[Fact]
+		public void ASecondControllerGivesWayToTheFirst() {
+			using var game = new GameRun(GameRun.TutorialFinished);
+			game.Do("wait 5");
+			var first = MainController.Instance;
+			new UnityEngine.GameObject("Controller").AddComponent<MainController>();
+			game.Do("wait 1");
+			Assert.Same(first, MainController.Instance);
+			Assert.DoesNotContain(game.Logs, line => line.Contains("Exception"));
+			Assert.Contains("playButton", game.Do("click RandomButton", "show"));
+		}
 	}
 }

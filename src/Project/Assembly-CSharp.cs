@@ -310,7 +310,7 @@ namespace Rendania.Model.Direction {
 		public override void Execute()
 		{
 			Log.Info("Execute: ChangeBlackboardNumValue");
-			this.Services.DirectorService.Blackboard.ChangeNumberValue(this.toSetName, this.toSetvalue.ToString());
+			this.Services.DirectorService.Blackboard.ChangeNumberValue(this.toSetName, this.toSetvalue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 	public class ChangeCitySpawn : MapAction
