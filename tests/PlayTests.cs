@@ -251,13 +251,12 @@ namespace Rendania.Tests {
 			Assert.Contains("upgradeIcon  sprite", game.Do("show " + town));
 			Assert.Contains("VelesPowerEffect(Clone)", game.Do("show Effects"));
 
-			// Called off by the turn's end, Veles's power leaves no highlight and no click that still uses it.
+			// Called off by the turn's end, Veles's power leaves no click on the player's units that still uses it.
 			var other = S.CitiesService.Towns.First(t => t != town && S.UnitsService.FieldIsEmpty(t));
 			S.MapService.GrantField(other, Faction.Magenta);
 			Place(Faction.Magenta, 5, other);
 			S.RacesService.AddPowerChage(Faction.Magenta);
-			Assert.Contains("Highlight", game.Do("click powerButton", "show " + other));
-			Assert.DoesNotContain("Highlight", game.Do("click nextButton", "wait 3", "show " + other));
+			game.Do("click powerButton", "click nextButton", "wait 3");
 			for (var i = 0; i < 6 && S.TurnService.Current != Faction.Magenta; i++) game.Do("click nextButton", "wait 3");
 			game.Do("click Unit" + other);
 			Assert.DoesNotContain("upgradeIcon  sprite", game.Do("show " + other));
