@@ -8,9 +8,6 @@ namespace Rendania.Services {
 
         private bool[] reusable = new bool[6];
 
-        public EdgeGenerator()
-        {}
-
         /// <summary>
         /// Returns a sprite and rotation for a given field
         /// </summary>

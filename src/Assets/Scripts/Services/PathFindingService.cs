@@ -6,9 +6,6 @@ using Rendania;
 namespace Rendania.Services { 
     public class PathFindingService : Service, IPathFindingService {
 
-        public PathFindingService()
-        {}
-
         public bool InRange(FieldsMap<IField> map, IField from, IField to, int reach)
         {
             if (Distance(from, to) > reach) {

@@ -6,10 +6,6 @@ public class ClickableUnit : Clickable, IClickableUnit
 {
     Action<IUnit> onClick;
 
-    public ClickableUnit()
-    {
-    }
-
     IUnit Unit => GetComponent<Unit>();
 
     public override void OnPointerClicked(PointerEventData eventData)

@@ -7,10 +7,6 @@ namespace Rendania.View.Popups.GameResult
     {
         private Action hide;
 
-        public RandomManager()
-        {
-        }
-
         public override void SetUp(bool playerWon, Faction winner, Action hide)
         {
             this.hide = hide;

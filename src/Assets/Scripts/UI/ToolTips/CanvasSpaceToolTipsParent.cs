@@ -5,10 +5,6 @@ namespace Rendania.View
 {
     public class CanvasSpaceToolTipsParent : HexMB
     {
-        public CanvasSpaceToolTipsParent()
-        {
-        }
-
         public void Start()
         {
             ToolTipsService.ToolTipsParent = transform;

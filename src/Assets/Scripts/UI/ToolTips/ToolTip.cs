@@ -12,10 +12,6 @@ namespace Rendania.View
 
         private ToolTipInfo settings;
 
-        public ToolTip()
-        {
-        }
-
         public void Setup(ToolTipInfo settings)
         {
             this.settings = settings;

@@ -9,10 +9,6 @@ namespace Rendania.View.Popups
         public TMP_InputField inputField;
         public Button saveButton;
 
-        public NickPicker()
-        {
-        }
-
         public void Start()
         {
             AddButtonEvent(saveButton, TrySave);

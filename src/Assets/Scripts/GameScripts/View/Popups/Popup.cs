@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class Popup : HexMB
 {
-    public Popup()
-    {
-    }
-
     public virtual void Close()
     {
         gameObject.SetActive(false);

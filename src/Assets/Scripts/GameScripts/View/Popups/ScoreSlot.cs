@@ -11,10 +11,6 @@ namespace Rendania.View.Popups
         public Image icon;
         public TextMeshProUGUI text;
 
-        public ScoreSlot()
-        {
-        }
-
         public void SetUp(Model.RankedScoreState score)
         {
             if(score == null)

@@ -6,10 +6,6 @@ public class MoveAble : HexMB
     IField field;
     int reach;
 
-    public MoveAble() 
-    {
-    }
-
     public void Setup(IField field)
     {
         Setup(field, 1);

@@ -8,10 +8,6 @@ namespace Rendania.View.Popups.GameResult
     {
         private Action hide;
 
-        public HotSeatManager()
-        {
-        }
-
         public override void SetUp(bool playerWon, Faction winner, Action hide)
         {
             this.hide = hide;
