@@ -71,18 +71,18 @@ public class CameraManager : HexMB, ICameraManager {
 
  IEnumerator Move(Vector3 toMove, float speed) {
    var startTime = Time.time;
-   var journeyLength = Vector3.Distance(transform.position, toMove) / speed;
+   var duration = Vector3.Distance(transform.position, toMove) / speed;
    var startingPos = transform.position;
    var EasingFunc = Settings.CameraAutoZoomEasingFunc;
 
-   if (journeyLength <= 0) yield break;
+   if (duration <= 0) yield break;
 
-   float distCovered = 0f;
+   float elapsed = 0f;
    float fracJourney = 0f;
    float easedFrac = 0f;
    while (!Mathf.Approximately(fracJourney, 1)) {
-     distCovered = Time.time - startTime;
-     fracJourney = Mathf.Clamp01(distCovered / journeyLength);
+     elapsed = Time.time - startTime;
+     fracJourney = Mathf.Clamp01(elapsed / duration);
      easedFrac = EasingFunc(fracJourney);
      transform.position = Vector3.Lerp(startingPos, toMove, easedFrac);
      yield return null;
@@ -90,11 +90,9 @@ public class CameraManager : HexMB, ICameraManager {
  }
 
  Vector3 ClampPositionToMove(Vector3 toMove) {
-   Vector3 toReturn = new Vector3(Mathf.Clamp(toMove.x, mover.lowerBound.x, mover.upperBound.x),
+   return new Vector3(Mathf.Clamp(toMove.x, mover.lowerBound.x, mover.upperBound.x),
      Mathf.Clamp(toMove.y, mover.lowerBound.y, mover.upperBound.y),
      toMove.z);
-
-   return toReturn;
  }
 
  Vector3 GetDefaultCameraByFaction(Faction faction) {

@@ -112,9 +112,9 @@ public class RandomMapGenerator : MapGenerator {
 
   private void SpawnReservoirs() {
     var reservoirs = rng.Next(mapSettings.minReservoirs, mapSettings.maxReservoirs);
-    var campsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeWater()), rng);
+    var fieldsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeWater()), rng);
     for (int i = 0; i < reservoirs; i++) {
-      campsPool[i].SetAsWater();
+      fieldsPool[i].SetAsWater();
     }
   }
 
@@ -143,9 +143,9 @@ public class RandomMapGenerator : MapGenerator {
 
   private void SpawnForests() {
     var seeds = rng.Next(mapSettings.minForestsSeeds, mapSettings.maxForsetsSeeds);
-    var campsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeForest()), rng);
+    var fieldsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeForest()), rng);
     for (int i = 0; i < seeds; i++) {
-      campsPool[i].SetAsForest();
+      fieldsPool[i].SetAsForest();
     }
   }
 
@@ -174,9 +174,9 @@ public class RandomMapGenerator : MapGenerator {
 
   private void SpawnSnows() {
     var seeds = rng.Next(mapSettings.minSnowSeeds, mapSettings.maxSnowSeeds);
-    var campsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeSnow()), rng);
+    var fieldsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeSnow()), rng);
     for (int i = 0; i < seeds; i++) {
-      campsPool[i].SetAsSnow();
+      fieldsPool[i].SetAsSnow();
     }
   }
 
@@ -205,9 +205,9 @@ public class RandomMapGenerator : MapGenerator {
 
   private void SpawnMountains() {
     var seeds = rng.Next(mapSettings.minMountainsSeeds, mapSettings.maxMountainsSeeds);
-    var campsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeMountain()), rng);
+    var fieldsPool = ListShuffler.ShuffleToNew(grid.fields.FindAll(f => f.CanBecomeMountain()), rng);
     for (int i = 0; i < seeds; i++) {
-      campsPool[i].SetAsMountain();
+      fieldsPool[i].SetAsMountain();
     }
   }
 

@@ -26,10 +26,10 @@ namespace Rendania.AI.Actions {
 			}
 			
 			return new AIPowerAnalysis(( int )(sum * ValuePerGainedUnit), MinValueToUse, null); // Return the ai power.
-		} // END get power opportunity float.
-	} // END Devana Power Class-AI.
+		}
+	}
 	
-} // END Rendania.AI.Actions NAMESPACE.
+}
 
 namespace Rendania.AI.Actions {
 	[CreateAssetMenu(menuName = "Hex/AI/NeutralPower")]
@@ -38,11 +38,11 @@ namespace Rendania.AI.Actions {
 		public override AIPowerAnalysis GetPowerOpportunity(IServices services, Faction faction)
 		{
 			return ( null );
-		} // END get power opportunity.
-	} // END class NeutralPower.
+		}
+	}
 
 	
-} // END Rendania.AI.Actions namespace.
+}
 
 namespace Rendania.AI.Actions {
 	[CreateAssetMenu(menuName = "Hex/AI/NyjaPower")]
@@ -97,7 +97,7 @@ namespace Rendania.AI.Actions {
 			if (bestCity == null) { return (null); } 
 			
 			return new CityCaputreOpportunity(strongestDefender, bestCity is Capital); // Whether the city to strike is a CAPITAL CITY, thus TRUE / FALSE.
-		} // END Best city to strike.
+		}
 		
 		public class CityCaputreOpportunity
 		{
@@ -121,12 +121,12 @@ namespace Rendania.AI.Actions {
 		public override AIPowerAnalysis GetPowerOpportunity(IServices services, Faction faction)
 		{
 			List<IUnit> units = services.UnitsService.GetAllUnits(faction);
-			int num = 0;
+			int gainedMorale = 0;
 			for (int i = 0; i < units.Count; i = i + 1)
 			{
-				num += Mathf.Min(services.Controller.Settings.MaxMorale - units[i].Morale, services.MapModelService.SvarogPowerMoraleGrowth);
+				gainedMorale += Mathf.Min(services.Controller.Settings.MaxMorale - units[i].Morale, services.MapModelService.SvarogPowerMoraleGrowth);
 			}
-			return new AIPowerAnalysis((int)(num * ValuePerGainedMorale), MinValueToUse, null);
+			return new AIPowerAnalysis((int)(gainedMorale * ValuePerGainedMorale), MinValueToUse, null);
 		}
 	}
 }
@@ -139,13 +139,13 @@ namespace Rendania.AI.Actions {
 		{
 			List<IField> factionsTowns = services.CitiesService.Towns.FindAll((IField t) => t.FactionMember.Faction == faction); // Get all the towns owned by this faction.
 			
-			List<IUnit> remainingUnits = services.UnitsService.GetAllEnemyUnitsFor(faction); // Get the units that are enemies to the current faction.
+			List<IUnit> enemyUnits = services.UnitsService.GetAllEnemyUnitsFor(faction); // Get the units that are enemies to the current faction.
 			
 			ListShuffler.Shuffle<IField>(factionsTowns, null); // Shuffle the towns so the chosen one is random.
 			
 			IField availableTown = null; // The town no enemy unit can reach.
 			for (int i = 0; i < factionsTowns.Count; i += 1) {
-				if (!remainingUnits.Any((IUnit u) => services.PathFindingService.Distance(u.Field, factionsTowns[i]) <= u.Reach)) { // No enemy can reach this town.
+				if (!enemyUnits.Any((IUnit u) => services.PathFindingService.Distance(u.Field, factionsTowns[i]) <= u.Reach)) { // No enemy can reach this town.
 					availableTown = factionsTowns[i];
 				}
 			}
@@ -334,18 +334,18 @@ namespace Rendania.Model.Direction {
 			this.CheckField(field);
 			field.Change(this.change);
 		}
-		private void CheckField(IField toSpawn)
+		private void CheckField(IField toChange)
 		{
 			if (!this.destroyUnitOnField)
 			{
 				return;
 			}
-			if (this.Services.UnitsService.FieldIsEmpty(toSpawn))
+			if (this.Services.UnitsService.FieldIsEmpty(toChange))
 			{
 				return;
 			}
-			IUnit unitAt = this.Services.UnitsService.GetUnitAt(toSpawn);
-			Log.Warning(string.Format("Action {0} was forced to remove {1} in order to change {2}!", this.displayName, unitAt, toSpawn));
+			IUnit unitAt = this.Services.UnitsService.GetUnitAt(toChange);
+			Log.Warning(string.Format("Action {0} was forced to remove {1} in order to change {2}!", this.displayName, unitAt, toChange));
 			unitAt.Remove();
 		}
 	}
@@ -357,7 +357,7 @@ namespace Rendania.Model.Direction {
 		
 		public override void Execute()
 		{
-			for (int num = 0; num < this.chargesToAdd; num++)
+			for (int i = 0; i < this.chargesToAdd; i++)
 			{
 				this.Services.RacesService.AddPowerChage(this.GetFaction());
 			}
@@ -492,17 +492,17 @@ namespace Rendania.Model.Direction {
 		private void RemoveById()
 		{
 			List<IUnit> allUnits = this.Services.UnitsService.GetAllUnits();
-			List<IUnit> list = new List<IUnit>();
-			foreach (IUnit current in allUnits)
+			List<IUnit> toRemove = new List<IUnit>();
+			foreach (IUnit unit in allUnits)
 			{
-				if (this.ids.Contains(current.Id))
+				if (this.ids.Contains(unit.Id))
 				{
-					list.Add(current);
+					toRemove.Add(unit);
 				}
 			}
-			foreach (IUnit current2 in list)
+			foreach (IUnit unit in toRemove)
 			{
-				current2.Remove();
+				unit.Remove();
 			}
 		}
 		private void RemoveUnit(Vector2Int field)
@@ -806,9 +806,9 @@ namespace Rendania.Model.Direction {
 		
 		protected virtual bool ShouldTrigger()
 		{
-			return this.ValidateLuaCondition();
+			return this.ValidateBBLCondition();
 		}
-		private bool ValidateLuaCondition()
+		private bool ValidateBBLCondition()
 		{
 			return this.BBLConditions.Length == 0 || this.Services.DirectorService.Blackboard.IsValid(this.BBLConditions[0]);
 		}
@@ -840,9 +840,9 @@ namespace Rendania.Model.Direction {
 		}
 		private void InstantActions()
 		{
-			for (int num = 0; num < this.instantActions.Length; num++)
+			for (int i = 0; i < this.instantActions.Length; i++)
 			{
-				this.instantActions[num].Execute();
+				this.instantActions[i].Execute();
 			}
 		}
 		private void DelayedActions()
@@ -854,9 +854,9 @@ namespace Rendania.Model.Direction {
 		}
 		private void CallDelayedActions()
 		{
-			for (int num = 0; num < this.delayedActions.Length; num++)
+			for (int i = 0; i < this.delayedActions.Length; i++)
 			{
-				this.delayedActions[num].Execute();
+				this.delayedActions[i].Execute();
 			}
 		}
 		private void CameraActions()
@@ -868,9 +868,9 @@ namespace Rendania.Model.Direction {
 		}
 		private void CallCameraActions()
 		{
-			for (int num = 0; num < this.cameraActions.Length; num++)
+			for (int i = 0; i < this.cameraActions.Length; i++)
 			{
-				this.cameraActions[num].Execute();
+				this.cameraActions[i].Execute();
 			}
 		}
 		private Vector3 GetFieldPosition()
@@ -992,8 +992,7 @@ namespace Rendania.Model.Direction {
 		}
 		private bool Contains(int x, int y)
 		{
-			int num = this.fields.Length;
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < this.fields.Length; i++)
 			{
 				if (this.fields[i].x == x && this.fields[i].y == y)
 				{

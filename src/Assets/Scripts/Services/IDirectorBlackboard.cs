@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace Rendania.Services {
   public interface IDirectorBlackboard {
-    bool IsValid(BBLCondition BBLCondition);
+    bool IsValid(BBLCondition condition);
 
     void SetValue(String name, String value);
 

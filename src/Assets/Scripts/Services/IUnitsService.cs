@@ -41,7 +41,7 @@ namespace Rendania.Services {
 
     void UnitUsed(IUnit unit);
 
-    void MoveStarted(IUnit uni, IField field);
+    void MoveStarted(IUnit unit, IField field);
 
     void MovedTo(IUnit unit, IField field);
 

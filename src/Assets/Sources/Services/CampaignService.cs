@@ -24,8 +24,8 @@ namespace Rendania.Services {
       }
     }
 
-    private void CampaignMapStarted(int started) {
-      Services.AnalyticsService.CampaignLevelStarted(started);
+    private void CampaignMapStarted(int level) {
+      Services.AnalyticsService.CampaignLevelStarted(level);
     }
 
     public void CampaignMapFinished(MapModel map) {
@@ -98,10 +98,10 @@ namespace Rendania.Services {
     }
 
     public MapsCollection GetChapterOf(MapModel map) {
-      for (int chapters = 0; chapters < Settings.CampaignChapters.Count; chapters++) {
-        for (int maps = 0; maps < Settings.CampaignChapters[chapters].maps.Count; maps++) {
-          if (Settings.CampaignChapters[chapters].maps[maps] == map) {
-            return Settings.CampaignChapters[chapters];
+      for (int chapterIndex = 0; chapterIndex < Settings.CampaignChapters.Count; chapterIndex++) {
+        for (int mapIndex = 0; mapIndex < Settings.CampaignChapters[chapterIndex].maps.Count; mapIndex++) {
+          if (Settings.CampaignChapters[chapterIndex].maps[mapIndex] == map) {
+            return Settings.CampaignChapters[chapterIndex];
           }
         }
       }
@@ -112,11 +112,11 @@ namespace Rendania.Services {
     public int GetLevelOf(MapModel map) {
       int level = 0;
 
-      for (int chapters = 0; chapters < Settings.CampaignChapters.Count; chapters++) {
-        for (int maps = 0; maps < Settings.CampaignChapters[chapters].maps.Count; maps++) {
+      for (int chapterIndex = 0; chapterIndex < Settings.CampaignChapters.Count; chapterIndex++) {
+        for (int mapIndex = 0; mapIndex < Settings.CampaignChapters[chapterIndex].maps.Count; mapIndex++) {
           level++;
 
-          if (Settings.CampaignChapters[chapters].maps[maps] == map) {
+          if (Settings.CampaignChapters[chapterIndex].maps[mapIndex] == map) {
             return level;
           }
         }

@@ -61,12 +61,12 @@ namespace Rendania.Model.Direction
         {
             if (!isAverageTrigger) return false;
             if (units.Count == 0) return false;
-            int count = 0;
+            int totalMorale = 0;
 
             foreach (IUnit unit in units)
-                count += unit.Morale;
+                totalMorale += unit.Morale;
 
-            return (count/units.Count) >= minAverageMorale;
+            return (totalMorale/units.Count) >= minAverageMorale;
         }
     }
 }

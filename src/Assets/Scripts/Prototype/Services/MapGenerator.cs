@@ -92,12 +92,12 @@ namespace Rendania.Services {
             return field;
         }
 
-        public Vector2 CalculateFieldPosition(int width, int height) {
-            float offsetY = width % 2 == 0 ? .75f : 1.5f;
+        public Vector2 CalculateFieldPosition(int x, int y) {
+            float offsetY = x % 2 == 0 ? .75f : 1.5f;
 
             return new Vector2(
-                width * 1.3f,
-                height * 1.5f + offsetY
+                x * 1.3f,
+                y * 1.5f + offsetY
             );
         }
     }

@@ -29,11 +29,7 @@ namespace Rendania.View.Popups.GameResult
 
         private long timeStamp;
 
-        public RankedManager()
-        {
-        }
-
-        public override void SetUp(bool playerWon, Faction faction, Action hide)
+        public override void SetUp(bool playerWon, Faction winner, Action hide)
         {
             this.playerWon = playerWon;
             this.hide = hide;

@@ -58,7 +58,7 @@ namespace Rendania.View
 
         void HideElement(FactionElement element)
         {
-            current.ShowAsIdle();
+            element.ShowAsIdle();
         }
 
         void OnFactionLost(Faction faction)

@@ -92,8 +92,8 @@ namespace Rendania.View
 
             while (!Mathf.Approximately(progress, 1))
             {
-                var distCovered = Time.time - startTime;
-                progress = Mathf.Clamp01(distCovered / sunRisingTime);
+                var elapsed = Time.time - startTime;
+                progress = Mathf.Clamp01(elapsed / sunRisingTime);
 
                 sun.intensity = Mathf.LerpUnclamped(0, PeakSin(), Easing.Sinusoidal.InOut(progress));
                 yield return null;
@@ -107,8 +107,8 @@ namespace Rendania.View
 
             while (!Mathf.Approximately(progress, 1))
             {
-                var distCovered = Time.time - startTime;
-                progress = Mathf.Clamp01(distCovered / sunPeakTime);
+                var elapsed = Time.time - startTime;
+                progress = Mathf.Clamp01(elapsed / sunPeakTime);
                 sun.intensity = PeakSin();
                 yield return null;
             }
@@ -122,8 +122,8 @@ namespace Rendania.View
 
             while (!Mathf.Approximately(progress, 1))
             {
-                var distCovered = Time.time - startTime;
-                progress = Mathf.Clamp01(distCovered / sunHidingTime);
+                var elapsed = Time.time - startTime;
+                progress = Mathf.Clamp01(elapsed / sunHidingTime);
 
                 sun.intensity = Mathf.LerpUnclamped(PeakSin(), 0f, Easing.Sinusoidal.InOut(progress));
                 yield return null;

@@ -13,10 +13,10 @@ namespace Rendania.Model.Direction
             if(!base.ShouldTrigger()) return false;
             UnitReinforce lastReinfroce = Services.UnitsService.LastReinforced;
             if (lastReinfroce == null) return false;
-            return FactionMath(lastReinfroce) && IdMatch(lastReinfroce);
+            return FactionMatch(lastReinfroce) && IdMatch(lastReinfroce);
         }
 
-        private bool FactionMath(UnitReinforce reinforce)
+        private bool FactionMatch(UnitReinforce reinforce)
         {
             return reinforce.faction == faction;
         }
