@@ -6,21 +6,21 @@ using UnityEngine;
 namespace Rendania.Services {
     public class AsynchService : Service, IAsynchService {
 
-        private AsynchExecutor gameObject;
+        private AsynchExecutor executor;
 
         private Dictionary<Action, Coroutine> asyncOperations = new Dictionary<Action, Coroutine>();
 
         protected override void OnLoading(Action onLoaded)
         {
-            gameObject = new GameObject("AsynchExecutor").AddComponent<AsynchExecutor>();
-            MonoBehaviour.DontDestroyOnLoad(gameObject);
+            executor = new GameObject("AsynchExecutor").AddComponent<AsynchExecutor>();
+            MonoBehaviour.DontDestroyOnLoad(executor);
             onLoaded();
         }
 
         public void ExecuteAfter(Action toExecute, float delay)
         {
             StopExecution(toExecute);
-            asyncOperations.Add(toExecute, gameObject.StartCoroutine(ExecuteAfterCoroutine(toExecute, delay)));
+            asyncOperations.Add(toExecute, executor.StartCoroutine(ExecuteAfterCoroutine(toExecute, delay)));
         }
 
         public void StopExecution(Action action)
@@ -28,7 +28,7 @@ namespace Rendania.Services {
             if (!asyncOperations.ContainsKey(action)) {
                 return;
             }
-            gameObject.StopCoroutine(asyncOperations[action]);
+            executor.StopCoroutine(asyncOperations[action]);
             asyncOperations.Remove(action);
         }
 

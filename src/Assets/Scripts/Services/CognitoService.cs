@@ -51,11 +51,11 @@ namespace Rendania.Services {
 
         private void Login(Action onComplete)
         {
-            Credentials.GetIdentityIdAsync(callback => {
-                if (callback.Exception != null) {
-                    Log.Warning(callback.Exception);
+            Credentials.GetIdentityIdAsync(result => {
+                if (result.Exception != null) {
+                    Log.Warning(result.Exception);
                 }
-                PlayerId = callback.Response;
+                PlayerId = result.Response;
                 ActionExtensions.CallAndCatch(onComplete);
             }, new AsyncOptions { ExecuteCallbackOnMainThread = true });
         }

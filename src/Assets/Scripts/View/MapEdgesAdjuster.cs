@@ -25,7 +25,7 @@ namespace Rendania.View
 
 
         Vector2 mapPos;
-        Vector2 mapSize;
+        Vector2 halfMapSize;
 
         public bool refresh;
 
@@ -39,20 +39,20 @@ namespace Rendania.View
         private void SetMapData()
         {
             mapPos = mapRenderer.transform.position;
-            mapSize = new Vector2(mapRenderer.bounds.size.x / 2, mapRenderer.bounds.size.y / 2);
+            halfMapSize = new Vector2(mapRenderer.bounds.size.x / 2, mapRenderer.bounds.size.y / 2);
         }
 
         void AdjustPositions()
         {
-            U.transform.position = mapPos + new Vector2(0, mapSize.y + upperOffset);
-            D.transform.position = mapPos - new Vector2(0, mapSize.y + lowerOffset);
-            R.transform.position = mapPos + new Vector2(mapSize.x + rightOffset, 0);
-            L.transform.position = mapPos - new Vector2(mapSize.x + leftOffset, 0);
+            U.transform.position = mapPos + new Vector2(0, halfMapSize.y + upperOffset);
+            D.transform.position = mapPos - new Vector2(0, halfMapSize.y + lowerOffset);
+            R.transform.position = mapPos + new Vector2(halfMapSize.x + rightOffset, 0);
+            L.transform.position = mapPos - new Vector2(halfMapSize.x + leftOffset, 0);
 
-            UR.transform.position = mapPos + new Vector2(mapSize.x + rightOffset, mapSize.y + upperOffset);
-            UL.transform.position = mapPos + new Vector2(-(mapSize.x + leftOffset), mapSize.y + upperOffset);
-            DR.transform.position = mapPos + new Vector2(mapSize.x + rightOffset, -(mapSize.y + lowerOffset));
-            DL.transform.position = mapPos + new Vector2(-(mapSize.x + leftOffset), -(mapSize.y + lowerOffset));
+            UR.transform.position = mapPos + new Vector2(halfMapSize.x + rightOffset, halfMapSize.y + upperOffset);
+            UL.transform.position = mapPos + new Vector2(-(halfMapSize.x + leftOffset), halfMapSize.y + upperOffset);
+            DR.transform.position = mapPos + new Vector2(halfMapSize.x + rightOffset, -(halfMapSize.y + lowerOffset));
+            DL.transform.position = mapPos + new Vector2(-(halfMapSize.x + leftOffset), -(halfMapSize.y + lowerOffset));
         }
 
         void AdjustSizes()

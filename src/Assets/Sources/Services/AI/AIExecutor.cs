@@ -45,10 +45,10 @@ namespace Rendania.Services.AI {
     }
 
     private void MakeMove(Faction faction) {
-      AIMoveData collectData = dataColector.CollectData(faction);
+      AIMoveData moveData = dataColector.CollectData(faction);
 
       AIPowerAnalysis powerAnalysis = powerAnalyzer.GetPowerAnalysis(faction);
-      AIMoveAnalysis moveAnalysis = moveAnalyzer.AnalyzeMove(collectData.units);
+      AIMoveAnalysis moveAnalysis = moveAnalyzer.AnalyzeMove(moveData.units);
 
       if (powerAnalysis == null && moveAnalysis == null) {
         Log.Warning("AI is stuck! Waiting for next turn " + services.TurnService.Current);
